@@ -1,0 +1,9 @@
+/// <summary>
+/// GOLD is zero; appending keeps existing values stable.
+/// </summary>
+public enum RewardType
+{
+	GOLD,
+	DIA,
+	POTION
+}
