@@ -1,0 +1,8 @@
+/// <summary>
+/// NONE is zero; a unit with A is immune to boss stuns.
+/// </summary>
+public enum PassiveType
+{
+	NONE,
+	A
+}
