@@ -614,6 +614,7 @@ public class FightManager : MonoBehaviour
     public void SpawnBoss(bool isFailed)
     {
         int currentStage = DataManager.CurrentStage;//
+        CurrentClearReward = 100 + ((currentStage / 5) * 50);
 
         if (!isFailed)
         {

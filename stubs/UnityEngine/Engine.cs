@@ -21,22 +21,31 @@ namespace UnityEngine
         public static bool IsLoaded { get; private set; }
         public static bool HasQuit { get; private set; }
 
+        static Dictionary<FieldInfo, object> initialValues;
+
         /// <summary>
         /// Does what Unity's domain reload does on entering play mode: every static field of these
-        /// assemblies (this one included) goes back to its initial value, so a new scene starts clean.
+        /// assemblies (this one included) goes back to the value it had before the first scene, so a
+        /// new scene starts clean. Collections and arrays come back as fresh copies.
         /// </summary>
         public static void ReloadDomain(params Assembly[] assemblies)
         {
-            foreach (Type type in assemblies.Append(typeof(Engine).Assembly).Distinct().SelectMany(a => a.GetTypes()))
+            if (initialValues == null)
             {
-                if (type.ContainsGenericParameters)
-                    continue;
-                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (!field.IsLiteral && !field.IsInitOnly)
-                        field.SetValue(null, null);
-                }
-                type.TypeInitializer?.Invoke(null, null);
+                initialValues = assemblies.Append(typeof(Engine).Assembly).Distinct().SelectMany(a => a.GetTypes())
+                    .Where(t => !t.ContainsGenericParameters)
+                    .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    .Where(f => !f.IsLiteral && !f.IsInitOnly && f.Name != nameof(initialValues))
+                    .ToDictionary(f => f, f => f.GetValue(null));
+            }
+            foreach (KeyValuePair<FieldInfo, object> field in initialValues)
+            {
+                object value = field.Value;
+                if (value is Array array)
+                    value = array.Clone();
+                else if (value != null && !(value is Delegate) && !value.GetType().IsValueType && value.GetType().GetConstructor(Type.EmptyTypes) != null)
+                    value = Activator.CreateInstance(value.GetType());
+                field.Key.SetValue(null, value);
             }
         }
 

@@ -1,10 +1,11 @@
 // Stand-in for the Unity engine (UnityEngine): Transform and RectTransform. A child's position
 // follows its parent's (rotation and scale do not carry down); rotations are kept as Euler angles.
+using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component
+    public class Transform : Component, IEnumerable
     {
         internal Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
@@ -45,6 +46,12 @@ namespace UnityEngine
                 if (wasActive != gameObject.activeInHierarchy)
                     Engine.OnActiveChanged(gameObject, !wasActive);
             }
+        }
+
+        /// <summary>The children, as Unity's Transform enumerates them.</summary>
+        public IEnumerator GetEnumerator()
+        {
+            return children.ToArray().GetEnumerator();
         }
 
         public void Rotate(Vector3 eulers)

@@ -1,0 +1,12 @@
+/// <summary>
+/// Hits every living unit with the boss's skill damage.
+/// </summary>
+public class Boss_Dungeon_Atkall : SkillEffect
+{
+    protected override bool OnAllUnits => true;
+
+    protected override void Apply(LivingEntity caster, LivingEntity target)
+    {
+        SkillManager.Instance.AttackTarget(caster, target);
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Stuns one enemy for the caster's skill time.
+/// </summary>
+public class Skill_B_10 : SkillEffect
+{
+    protected override void Apply(LivingEntity caster, LivingEntity target)
+    {
+        target.GetSturn(caster.SkillContinuesTime);
+    }
+}
