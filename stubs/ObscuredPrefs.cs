@@ -1,6 +1,6 @@
 // Replacement for Anti-Cheat Toolkit's ObscuredPrefs (CodeStage.AntiCheat.ObscuredTypes): saved
-// values kept in a plain text file (FilePath), read on first use and written on every change, so
-// they survive a restart of the program.
+// values kept in a plain text file (FilePath), written on every change, so they survive a restart
+// of the program.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -12,19 +12,14 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         /// <summary>The file that holds the values; the host points it where it wants before the scene loads.</summary>
         public static string FilePath = "game.prefs";
 
-        static Dictionary<string, string> values;
-
+        /// <summary>Read afresh on every call, so whoever writes the file between two calls is heard.</summary>
         static Dictionary<string, string> Values
         {
             get
             {
-                if (values == null)
-                {
-                    values = File.Exists(FilePath)
-                        ? File.ReadAllLines(FilePath).Select(l => l.Split('\t')).ToDictionary(p => p[0], p => p[1])
-                        : new Dictionary<string, string>();
-                }
-                return values;
+                return File.Exists(FilePath)
+                    ? File.ReadAllLines(FilePath).Select(l => l.Split('\t')).ToDictionary(p => p[0], p => p[1])
+                    : new Dictionary<string, string>();
             }
         }
 
@@ -65,8 +60,9 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         static void Set(string key, string value)
         {
-            Values[key] = value;
-            File.WriteAllLines(FilePath, Values.Select(p => p.Key + "\t" + p.Value));
+            Dictionary<string, string> values = Values;
+            values[key] = value;
+            File.WriteAllLines(FilePath, values.Select(p => p.Key + "\t" + p.Value));
         }
     }
 }
