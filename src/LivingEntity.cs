@@ -197,13 +197,14 @@ public abstract class LivingEntity : MonoBehaviour
     }
 
     /// <summary>
-    /// Ends stuns, buffs, armour, poison and attacks under way, at a stage's end.
+    /// Ends stuns, buffs, armour, poison and attacks under way, at a stage's end. The skill keeps
+    /// charging from one stage to the next.
     /// </summary>
     public void DoCancleAll()
     {
         sturnTime = nolimitTime = buffAtkTime = buffSpdTime = armorTime = 0f;
         poisonTicks = 0;
-        attackTimer = skillTimer = 0f;
+        attackTimer = 0f;
         targetMob = null;
     }
 
