@@ -42,11 +42,11 @@ public static class Enums
     public const float ArmorRate = 0.5f;
 
     /// <summary>
-    /// Enemies grow by 15% a stage: stage 0 hits for 2 and has 20 HP.
+    /// Enemies grow by 15% a stage: stage 0 hits for 3 and has 20 HP.
     /// </summary>
     public static float returnNormalMobDamage(int stage)
     {
-        return Mathf.Round(2f * Mathf.Pow(1.15f, stage));
+        return Mathf.Round(3f * Mathf.Pow(1.15f, stage));
     }
 
     public static float returnNormalMobHp(int stage)
