@@ -19,10 +19,8 @@ public static class Scene
     /// <summary>Array sizes that the code indexes; every other array holds six, one a colour.</summary>
     static readonly Dictionary<string, int> Sizes = new Dictionary<string, int>
     {
-        { "GoldButtons", 7 }, { "DiaButtons", 17 }, { "userSkillsBox", 4 }, { "SkillChecker", 4 },
-        { "Columns", 3 }, { "PetArray", 3 }, { "PetHeads", 3 }, { "MobIcons", 10 }, { "BoxScripts", 10 },
-        { "RaceNewImages", 10 }, { "SkillClips", 16 }, { "TutorialChilds", 4 }, { "BackGrounds", 3 },
-        { "BackGroundColors", 3 },
+        { "GoldButtons", 7 }, { "DiaButtons", 17 }, { "userSkillsBox", 4 }, { "MobIcons", 10 }, { "BoxScripts", 10 },
+        { "RaceNewImages", 10 }, { "SkillClips", 16 }, { "BackGrounds", 3 },
     };
 
     /// <summary>Builds the scene with its saved values in prefsFile, and loads it.</summary>

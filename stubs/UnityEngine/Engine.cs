@@ -18,7 +18,7 @@ namespace UnityEngine
         static Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 
-        public static bool IsLoaded { get; private set; }
+        static bool IsLoaded;
         public static bool HasQuit { get; private set; }
 
         static Dictionary<FieldInfo, object> initialValues;

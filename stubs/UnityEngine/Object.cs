@@ -164,12 +164,6 @@ namespace UnityEngine
                 Engine.OnActiveChanged(this, activeInHierarchy);
         }
 
-        /// <summary>The active object of that name, or null.</summary>
-        public static GameObject Find(string name)
-        {
-            return Engine.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
-        }
-
         internal GameObject CloneTree(Dictionary<Object, Object> map)
         {
             var copy = (GameObject)ShallowCopy();

@@ -13,8 +13,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static int frameCount { get; private set; }
-        public static float time { get { return (float)exactTime; } }
-        public static float unscaledTime { get { return (float)exactUnscaledTime; } }
 
         internal static void Advance(float frameTime)
         {
@@ -42,9 +40,6 @@ namespace UnityEngine
 
     public enum LogType
     {
-        Error,
-        Assert,
-        Warning,
         Log,
         Exception
     }
