@@ -66,8 +66,7 @@ namespace DG.Tweening
             float time = elapsed - delay;
             if (duration <= 0f || time >= duration * loops)
             {
-                Apply(FinalPosition);
-                onComplete?.Invoke();
+                Complete();
                 Kill();
                 return;
             }

@@ -2,6 +2,7 @@
 // the inspector attributes, as the game calls them. There is no screen or speaker: a sound that
 // plays is written to the log.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -81,7 +82,7 @@ namespace UnityEngine
         /// <summary>The first active camera of the scene.</summary>
         public static Camera main
         {
-            get { return Object.FindObjectsOfType<Camera>().Length > 0 ? Object.FindObjectsOfType<Camera>()[0] : null; }
+            get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(); }
         }
     }
 
