@@ -40,6 +40,7 @@ public class FightManager : MonoBehaviour
 
     public Image Player_HPGage;
     public Image Enemy_HPGage;
+    Tween playerFillTween, enemyFillTween;
     #endregion
 
     #region//Columns
@@ -503,14 +504,16 @@ public class FightManager : MonoBehaviour
         // refill.
         Player_HPGage.DOKill();
         Enemy_HPGage.DOKill();
+        playerFillTween?.Kill();
+        enemyFillTween?.Kill();
         // SetUpdate(true) makes the refill ignore Time.timeScale. Only after the player bar is
         // full are both totals recomputed, so the bars show full first and then the real ratio.
-        DOTween.To(() => Player_HPGage.fillAmount, x => Player_HPGage.fillAmount = x, 1.0f, TweenTime).SetUpdate(true).OnComplete(() =>
+        playerFillTween = DOTween.To(() => Player_HPGage.fillAmount, x => Player_HPGage.fillAmount = x, 1.0f, TweenTime).SetUpdate(true).OnComplete(() =>
         {
             CheckAndSetEnemyHPGage();
             CheckAndSetPlayerHPGage();
         });
-        DOTween.To(() => Enemy_HPGage.fillAmount, x => Enemy_HPGage.fillAmount = x, 1.0f, TweenTime).SetUpdate(true);
+        enemyFillTween = DOTween.To(() => Enemy_HPGage.fillAmount, x => Enemy_HPGage.fillAmount = x, 1.0f, TweenTime).SetUpdate(true);
         DoGageColorDuration(Player_HPGage, Color.blue, TweenTime + 0.2f);
         DoGageColorDuration(Enemy_HPGage, Color.blue, TweenTime + 0.2f);
     }
@@ -561,14 +564,16 @@ public class FightManager : MonoBehaviour
     void SetBossHPText()
     {
         DOTween.Kill(Enemy_HPGage);
+        enemyFillTween?.Kill();
         float currentfill = ((BossCurrentHP / BossMaxHP));
         // SetSpeedBased makes 5.0 a rate of fill per second, not a duration, so a full bar drains
         // in about 0.2 s.
-        DOTween.To(() => Enemy_HPGage.fillAmount, x => Enemy_HPGage.fillAmount = x, currentfill, 5.0f).SetSpeedBased();
+        enemyFillTween = DOTween.To(() => Enemy_HPGage.fillAmount, x => Enemy_HPGage.fillAmount = x, currentfill, 5.0f).SetSpeedBased();
     }
     void SetBossHPTextInstance()
     {
         DOTween.Kill(Enemy_HPGage);
+        enemyFillTween?.Kill();
         float currentfill = ((BossCurrentHP / BossMaxHP));
         Enemy_HPGage.fillAmount = currentfill;
 

@@ -526,7 +526,7 @@ public class UIManager : MonoBehaviour
         DOTween.To(() => SupplyText.fontSize, (x) => SupplyText.fontSize = x, Offset, InvideHalfDuration).SetUpdate(true)
             .OnComplete(() =>
             {
-                DOTween.To(() => SupplyText.fontSize, (x) => SupplyText.fontSize = x, DefaultSupplyFontSize, InvideHalfDuration);
+                DOTween.To(() => SupplyText.fontSize, (x) => SupplyText.fontSize = x, DefaultSupplyFontSize, InvideHalfDuration).SetUpdate(true);
             });
     }
 
@@ -666,6 +666,7 @@ public class UIManager : MonoBehaviour
     private void DoKillAll()
     {
         DownBoxImage.DOKill();
+        DownBoxRect.DOKill();
         TotemBoxImage.DOKill();
         mainCamera.DOKill();
     }

@@ -234,6 +234,12 @@ public class JobTests
         Assert.False(UIManager.Instance.GoldButtons[0].btn.enabled);
         game.Wait(0.5f);
         Assert.Equal(Color.white, UIManager.Instance.CoinText.color);
+
+        game.Run("click PanelUpButton");
+        game.Wait(0.1f);
+        game.Run("click PanelDownButton");
+        game.Wait(1f);
+        Assert.Equal(1324f, UIManager.Instance.DownBoxRect.sizeDelta.y);
     }
 
     [Fact]

@@ -202,6 +202,14 @@ namespace DG.Tweening
         }
     }
 
+    public static class TweenExtensions
+    {
+        public static void Kill(this Tween t)
+        {
+            t.Kill();
+        }
+    }
+
     public static class ShortcutExtensions
     {
         public static TweenerCore<float> DOAnchorPosX(this RectTransform target, float endValue, float duration)
