@@ -29,7 +29,7 @@ public class ArrowScript : MonoBehaviour {
 	void Update () {
 		if (ct > 0) {
 			// Unscaled time keeps the arrow flipping even when Time.timeScale is zero.
-			ct -= Time.unscaledDeltaTime * 1;
+			ct -= Time.unscaledDeltaTime;
 		} else {
 			ct = mt;
 			temp = !temp;

@@ -314,8 +314,7 @@ public class FightManager : MonoBehaviour
         }
         // isSuccess is static and OnResetFight reads it, so it must be set before
         // GameManager.OnResetFight is raised below.
-        isSuccess = (tru);
-        bool tempSuccess = isSuccess;
+        isSuccess = tru;
         // On success the target is the stage about to be played as 1-based; e.g. CurrentStage 9
         // gives 10, so the boss-clear branch runs when the next stage is a multiple of 10.
         int targetScore = (isSuccess) ? (DataManager.CurrentStage + 1) : (DataManager.CurrentStage);
@@ -332,7 +331,7 @@ public class FightManager : MonoBehaviour
                     playerHeadObj.myTransform.position = new Vector2(-5.125f, GameManager.GetCurrentY(playerHeadObj.myTransform, 0.3f));
                     playerHeadObj.myTransform.DOMoveX(3.5f, fadeOutTime * 1.25f).SetDelay(DelayTime * 0.75f);
                 });
-                UIManager.Instance.NoticeBox.DoNotice(tempSuccess, fadeInTime, fadeOutTime, DelayTime);
+                UIManager.Instance.NoticeBox.DoNotice(isSuccess, fadeInTime, fadeOutTime, DelayTime);
                 yield return new WaitForSeconds(fadeInTime + DelayTime * 0.75f);
                 SoundManager.Instacne.OnNextStage();
                 GetNewMaps(false, 0);
@@ -359,7 +358,7 @@ public class FightManager : MonoBehaviour
         else
         {
             SoundManager.Instacne.OnLosedGame();
-            UIManager.Instance.NoticeBox.DoNotice(tempSuccess, fadeInTime, fadeOutTime, DelayTime);
+            UIManager.Instance.NoticeBox.DoNotice(isSuccess, fadeInTime, fadeOutTime, DelayTime);
             playerHeadObj.myTransform.DOMoveX(-5.125f, fadeInTime).OnComplete(() =>
             {
                 if (!RewardActionManager.Instance.MobObjisShowing)
@@ -558,14 +557,14 @@ public class FightManager : MonoBehaviour
     {
         // Gauge fill is a ratio of summed HP. MaxHP is 0 when no monster is spawned, so the ratio
         // is then not a number between 0 and 1.
-        float currentfill = ((CurrentHP / MaxHP));
+        float currentfill = CurrentHP / MaxHP;
         Player_HPGage.fillAmount = currentfill;
     }
     void SetBossHPText()
     {
         DOTween.Kill(Enemy_HPGage);
         enemyFillTween?.Kill();
-        float currentfill = ((BossCurrentHP / BossMaxHP));
+        float currentfill = BossCurrentHP / BossMaxHP;
         // SetSpeedBased makes 5.0 a rate of fill per second, not a duration, so a full bar drains
         // in about 0.2 s.
         enemyFillTween = DOTween.To(() => Enemy_HPGage.fillAmount, x => Enemy_HPGage.fillAmount = x, currentfill, 5.0f).SetSpeedBased();
@@ -574,7 +573,7 @@ public class FightManager : MonoBehaviour
     {
         DOTween.Kill(Enemy_HPGage);
         enemyFillTween?.Kill();
-        float currentfill = ((BossCurrentHP / BossMaxHP));
+        float currentfill = BossCurrentHP / BossMaxHP;
         Enemy_HPGage.fillAmount = currentfill;
 
     }
@@ -598,7 +597,7 @@ public class FightManager : MonoBehaviour
     }
     public void SpawnBossOnRebirth()
     {
-        int currentStage = 0;//
+        int currentStage = 0;
         BossCurrentHP = 0.0f;
         BossMaxHP = 0.0f;
         // currentStage is always 0 here, so the reward is always 100; the formula adds 50 per 5
@@ -618,7 +617,7 @@ public class FightManager : MonoBehaviour
     }
     public void SpawnBoss(bool isFailed)
     {
-        int currentStage = DataManager.CurrentStage;//
+        int currentStage = DataManager.CurrentStage;
         CurrentClearReward = 100 + ((currentStage / 5) * 50);
 
         if (!isFailed)

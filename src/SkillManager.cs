@@ -129,8 +129,6 @@ public class SkillManager : MonoBehaviour
     }
     public void DO_D(LivingEntity standardMob) // 6등급 힐
     {
-
-        Vector2 pos = standardMob.myTransform.position;
         ParticleManager.Instance.Skill_BR_6(standardMob.HitStandard.position);
         ParticleManager.Instance.SpawnSkill_BROWN_10_Poof(standardMob.HitStandard.position);
         SoundManager.Instacne.DoSkillSound(11);

@@ -446,7 +446,7 @@ public class TotemManager : MonoBehaviour
         {
             // Attack relics rest mirrored about Y, so the rotation reset has to restore that flip.
             obj.rotation = isAttack ? Quaternion.Euler(0, 180f, 0) : Quaternion.Euler(0, 0, 0);
-        }); ;
+        });
     }
 
     int getRaceAttackIndex(int index)

@@ -621,8 +621,7 @@ public class UIManager : MonoBehaviour
     public Image NoadsDoubleCoinImage;
     public void SetDoubleCoinNoADSImage()
     {
-        bool tru = DataManager.NOADS;
-        NoadsDoubleCoinImage.gameObject.SetActive(tru);
+        NoadsDoubleCoinImage.gameObject.SetActive(DataManager.NOADS);
     }
     
     /// <summary>
