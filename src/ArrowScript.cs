@@ -17,12 +17,12 @@ public class ArrowScript : MonoBehaviour {
 	float ct=0;
 	float mt = 0.05f;
 	public Sprite[] aniSprites;
-	bool temp;
+	bool showFirstSprite;
 
 	// Use this for initialization
 	void Awake () {
 		myImage = GetComponent<Image> ();
-		temp = false;
+		showFirstSprite = false;
 		}
 	
 	// Update is called once per frame
@@ -32,10 +32,10 @@ public class ArrowScript : MonoBehaviour {
 			ct -= Time.unscaledDeltaTime;
 		} else {
 			ct = mt;
-			temp = !temp;
+			showFirstSprite = !showFirstSprite;
 			// aniSprites needs at least two entries; ct starts at zero, so the first frame shows
 			// index 0.
-			myImage.sprite = aniSprites [temp ? 0 : 1];
+			myImage.sprite = aniSprites [showFirstSprite ? 0 : 1];
 			}
 
 		}

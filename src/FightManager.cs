@@ -746,8 +746,8 @@ public class FightManager : MonoBehaviour
         }
 
         Boss tempBoss = null;
-        int temp = Random.Range(0, Instance.bossMobList.Count);
-        tempBoss = Instance.bossMobList[temp];
+        int randomIndex = Random.Range(0, Instance.bossMobList.Count);
+        tempBoss = Instance.bossMobList[randomIndex];
         // If the random pick is dead, the first living entry is returned instead. When none is
         // alive, the dead pick is still returned, so callers must check isAlive.
         if (!tempBoss.isAlive)
@@ -770,25 +770,25 @@ public class FightManager : MonoBehaviour
             return null;//그냥 "null" 반환
         }
 
-        Monster tempBoss = null;
-        int temp = Random.Range(0, MixManager.Instance.CurrentSpawnedMonster.Count);
-        tempBoss = MixManager.Instance.CurrentSpawnedMonster[temp];
+        Monster tempMonster = null;
+        int randomIndex = Random.Range(0, MixManager.Instance.CurrentSpawnedMonster.Count);
+        tempMonster = MixManager.Instance.CurrentSpawnedMonster[randomIndex];
         // This works like GetRandomBoss: when no monster is alive, a dead one is returned, and
         // null is returned only for an empty list.
-        if (!tempBoss.isAlive)
+        if (!tempMonster.isAlive)
         {
             for (int i = 0; i < MixManager.Instance.CurrentSpawnedMonster.Count; i++)
             {
                 if (MixManager.Instance.CurrentSpawnedMonster[i].isAlive)
                 {
-                    tempBoss = MixManager.Instance.CurrentSpawnedMonster[i];
+                    tempMonster = MixManager.Instance.CurrentSpawnedMonster[i];
                     break;
                 }
             }
         }
 
 
-        return tempBoss;
+        return tempMonster;
     }
 
     #endregion

@@ -462,7 +462,7 @@ public class TotemManager : MonoBehaviour
     // 0 :Supply, 1 : Gold, 2 : Dia
     // 3 - 8 :Race Damage
     // 9 - 14 :Race HP
-    // 15 :: 16
+    // 15 - 16 :Packages
     public int GetCurrentDiaCost(int index)
     {
         // Unknown indices return 0.

@@ -85,7 +85,7 @@ public class UIManager : MonoBehaviour
 
     public RectTransform QuitPanel;
 
-    private float tempTime;
+    private float savedTimeScale;
 
     public Vector2 SkillSpawnPos;
 
@@ -252,13 +252,13 @@ public class UIManager : MonoBehaviour
         if (tru)
         {
             quitPanelIsOn = true;
-            tempTime = Time.timeScale;
+            savedTimeScale = Time.timeScale;
             Time.timeScale = 0f;
         }
         else
         {
             quitPanelIsOn = false;
-            Time.timeScale = tempTime;
+            Time.timeScale = savedTimeScale;
         }
     }
 
