@@ -296,7 +296,7 @@ public class DungeonManager : MonoBehaviour
                 DMG = 0.25f + add2;
                 break;
 
-            case 2:
+            case StunBossIndex:
                 float add3 = (level * 1f) - 1f;
                 DMG = 2f + add3;
                 break;
@@ -321,7 +321,7 @@ public class DungeonManager : MonoBehaviour
                 DMG = 0.25f + add2;
                 break;
 
-            case 2:
+            case StunBossIndex:
                 float add3 = (level * 1f) - 1f;
                 DMG = 2f + add3;
                 break;
